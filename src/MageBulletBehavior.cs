@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class MageBulletBehavior : MonoBehaviour {
+    void OnCollisionEnter(Collision other)
+    {
+        // Destroy the bullet
+
+        if(other.gameObject.tag != "Projectile")
+        {
+            Destroy(gameObject);
+        }
+       
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class NormalFire : MonoBehaviour
+{
+    void OnCollisionEnter(Collision other)
+    {
+        // Destroy the bullet
+
+        if (other.gameObject.tag != "Projectile")
+        {
+            
+            Destroy(gameObject);
+        }
+
+    }
+}
