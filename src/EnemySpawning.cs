@@ -210,8 +210,7 @@ public class EnemySpawning : MonoBehaviour
 
             player.restoreHealth();
 
-            // A ten-second call is scheduled for the new round while the five-second call below is
-            // still made, so two chains run from then on.
+            // The new round starts after a ten-second break; the five-second call below is not made.
             Invoke("SpawnEnemies", 10f);
 
             roundNumberPlus += 1;
@@ -219,11 +218,11 @@ public class EnemySpawning : MonoBehaviour
             roundText.text = "Round: " + roundNumberPlus.ToString();
             roundTextLarge.text = "Round: " + roundNumberPlus.ToString();
             textTimeoutCounter = 0;
-
+            return;
 
         }
 
-        // Repeats every 5 seconds whether or not the round is over.
+        // Repeats every 5 seconds while the round goes on.
         Invoke("SpawnEnemies", 5f);
 
 

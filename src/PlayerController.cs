@@ -164,10 +164,9 @@ public class PlayerController : MonoBehaviour
           moveDirection = new Vector3(movX, 0, movZ); //uses x and z for a vector
           //need to save a direction to count knockback in
 
-          if (movX != 0 && movZ != 0)
+          if (movX != 0 || movZ != 0)
           {
-              // Reverse direction is only saved when both axes are non-zero, so knockback uses the
-              // last diagonal heading.
+              // Reverse direction is saved whenever the player moves, so knockback has one to use.
               oppositeDirection = -moveDirection;
           }
 
@@ -181,9 +180,8 @@ public class PlayerController : MonoBehaviour
         // rotSpeed leaves the angle unchanged.
         angle = Mathf.Atan2(rotX, rotZ); //this is the actual logging of the angle, careful
 
-        // A centred stick gives angle 0, so the last facing is kept; aiming exactly along +Z is
-        // also skipped.
-        if (angle != 0)
+        // A centred stick keeps the last facing.
+        if (rotX != 0 || rotZ != 0)
             transform.rotation = Quaternion.Euler(0, angle * Mathf.Rad2Deg, 0);
 
 
