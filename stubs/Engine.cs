@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static string activeScene;
         internal static double time;
 
-        public static int frameCount { get; private set; }
+        internal static int frameCount;
         public static bool quit;
 
         public static void RegisterScene(string name, Action build)

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine API, not the engine: time, input, scenes, UI, plain physics and
 // navigation, with only the members that the game's scripts and the example call.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
