@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float Step = 0.02f;
+        internal const float Step = 0.02f;
         const double Slack = 1e-6;
 
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -47,13 +47,7 @@ namespace UnityEngine
         {
             frameCount++;
             time += Step * Time.timeScale;
-            foreach (MonoBehaviour script in Scripts())
-            {
-                if (script.isActiveAndEnabled && started.Add(script))
-                {
-                    Send(script, "Start");
-                }
-            }
+            StartPending();
             if (Time.timeScale > 0)
             {
                 Time.deltaTime = Step;
@@ -98,6 +92,17 @@ namespace UnityEngine
             Deliver(a, message, new Collider { gameObject = b });
         }
 
+        static void StartPending()
+        {
+            foreach (MonoBehaviour script in Scripts())
+            {
+                if (script.isActiveAndEnabled && started.Add(script))
+                {
+                    Send(script, "Start");
+                }
+            }
+        }
+
         static List<MonoBehaviour> Scripts()
         {
             return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
@@ -114,10 +119,11 @@ namespace UnityEngine
             }
         }
 
-        // Collisions come from the physics step, so only scripts that have started get them.
+        // Collisions come from the physics step, so scripts still waiting for Start get it first.
         static void Deliver(GameObject target, string message, object argument)
         {
-            foreach (MonoBehaviour script in target.components.OfType<MonoBehaviour>().Where(started.Contains).ToList())
+            StartPending();
+            foreach (MonoBehaviour script in target.components.OfType<MonoBehaviour>().ToList())
             {
                 Send(script, message, argument);
             }
