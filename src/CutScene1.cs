@@ -69,8 +69,16 @@ public class CutScene1 : MonoBehaviour
                 updateRotation = updateRotation + 1;
             }
         }
-        // Submit skips the cutscene at any phase.
-        if (cutscenePhase == 3 || Input.GetButtonDown("Submit"))
+        if (cutscenePhase == 3)
+        {
+            SceneManager.LoadScene("Test_Area");
+        }
+    }
+
+    // Submit skips the cutscene at any phase; it is read each frame, as a press lasts one frame.
+    void Update()
+    {
+        if (Input.GetButtonDown("Submit"))
         {
             SceneManager.LoadScene("Test_Area");
         }

@@ -56,6 +56,10 @@ public class PlayerController : MonoBehaviour
     private float aoeCooldown;
     private float pauseWaitTime;
 
+    //button presses kept from Update for the next physics step
+    private bool switchPressed;
+    private bool pausePressed;
+
     private bool scale;
 
     private GameObject aoeBullet;
@@ -129,6 +133,17 @@ public class PlayerController : MonoBehaviour
     public void setKnockback(bool state)
     {
         knockback = state;
+    }
+
+    void Update()
+    {
+        // A button is down for one frame, which may hold no physics step or several, so each
+        // press is kept until FixedUpdate uses it; none are kept while time is stopped.
+        if (Time.timeScale > 0)
+        {
+            switchPressed |= Input.GetButtonDown("Switch Ability");
+            pausePressed |= Input.GetButtonDown("Pause");
+        }
     }
 
     void FixedUpdate()
@@ -237,26 +252,27 @@ public class PlayerController : MonoBehaviour
 
         // Else-if chain so one press advances only one step through ice, poison, fire and back to
         // ice.
-        if (Input.GetButtonDown("Switch Ability") && currentAbility == 0)
+        if (switchPressed && currentAbility == 0)
         {
             GameObject.Find("IceSelected").GetComponent<Image>().sprite = runeNS;
             GameObject.Find("PoisonSelected").GetComponent<Image>().sprite = runeSelected;
             currentAbility = 1;
         }
 
-        else if (Input.GetButtonDown("Switch Ability") && currentAbility == 1)
+        else if (switchPressed && currentAbility == 1)
         {
             GameObject.Find("PoisonSelected").GetComponent<Image>().sprite = runeNS;
             GameObject.Find("FireSelected").GetComponent<Image>().sprite = runeSelected;
             currentAbility = 2;
         }
 
-        else if (Input.GetButtonDown("Switch Ability") && currentAbility == 2)
+        else if (switchPressed && currentAbility == 2)
         {
             GameObject.Find("FireSelected").GetComponent<Image>().sprite = runeNS;
             GameObject.Find("IceSelected").GetComponent<Image>().sprite = runeSelected;
             currentAbility = 0;
         }
+        switchPressed = false;
 
         if (currentAbility == 0 && Input.GetButton("Special Ability") && iceFireTimer > iceFireCooldown)
         {
@@ -315,12 +331,13 @@ public class PlayerController : MonoBehaviour
         }
 
         //pausing
-        if (Input.GetButtonDown("Pause") && !pauseScript.GamePaused && pauseWaitTime >= .25f)
+        if (pausePressed && !pauseScript.GamePaused && pauseWaitTime >= .25f)
         {
             pauseScript.GamePaused = true;
             pauseScript.Pause.SetActive(true);
             pauseWaitTime = 0;
         }
+        pausePressed = false;
         if (pauseWaitTime < .25f)
         {
             pauseWaitTime += Time.deltaTime;
@@ -374,8 +391,10 @@ public class PlayerController : MonoBehaviour
 
     void OnTriggerExit(Collider other) //restore movement
     {
-        // Leaving any trigger, web or not, restores full base speed even while another web is
-        // still overlapped.
-        movSpeed = speedReset;
+        // Leaving a web restores full base speed, even while another web is still overlapped.
+        if (other.gameObject.tag == "Web")
+        {
+            movSpeed = speedReset;
+        }
     }
 }

@@ -96,13 +96,13 @@ public class JobTests
         Play.Line("1");
         Assert.Equal(0.02f, Play.Fill("IceRune"), 0.001f);
 
-        Play.Line("Switch Ability");
+        Play.Line("2 Switch Ability");
         Assert.Equal("runeNS", Play.Sprite("IceSelected"));
         Assert.Equal("runeSelected", Play.Sprite("PoisonSelected"));
         Play.Line("Special Ability");
         Assert.Single(Play.Clones("Poison Bullet"));
 
-        Play.Line("Switch Ability");
+        Play.Line("2 Switch Ability");
         Assert.Equal("runeSelected", Play.Sprite("FireSelected"));
         Play.Line("Special Ability");
         GameObject blast = Play.Clones("AOE")[0];
@@ -113,7 +113,7 @@ public class JobTests
         Assert.Empty(Play.Clones("AOE"));
         Assert.Equal(1f, Play.Fill("IceRune"));
 
-        Play.Line("Switch Ability");
+        Play.Line("2 Switch Ability");
         Assert.Equal("runeSelected", Play.Sprite("IceSelected"));
         Assert.Equal("runeNS", Play.Sprite("FireSelected"));
     }
@@ -159,7 +159,7 @@ public class JobTests
     {
         Play.Scene("Test_Area");
         Play.Line("20");
-        Play.Line("Pause");
+        Play.Line("2 Pause");
         Assert.NotNull(Play.Find("Pause"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("ButtonResumeSelected", Play.Sprite("ResumeB"));
@@ -185,7 +185,7 @@ public class JobTests
     {
         Play.Scene("Test_Area");
         Play.Line("20");
-        Play.Line("Pause");
+        Play.Line("2 Pause");
         for (int i = 0; i < 4; i++)
         {
             Play.Line("13 Vertical=-1");

@@ -15,8 +15,8 @@ public class RuleTests
         Play.Line("2 Special Ability");
         Assert.Equal(2, Play.Clones("Ice Bullet").Length);
 
-        Play.Line("Switch Ability");
-        Play.Line("Switch Ability");
+        Play.Line("2 Switch Ability");
+        Play.Line("2 Switch Ability");
         Play.Line("Special Ability");
         Play.Line("200");
         Play.Line("Special Ability");
@@ -92,7 +92,7 @@ public class RuleTests
         Assert.Equal(1f, Time.timeScale);
 
         Play.Line("20");
-        Play.Line("Pause");
+        Play.Line("2 Pause");
         Play.Line("13 Vertical=1");
         Play.Line("2");
         Assert.Equal("ButtonExitSelected", Play.Sprite("ExitB"));
