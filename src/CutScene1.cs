@@ -10,14 +10,14 @@ public class CutScene1 : MonoBehaviour
     void Start()
     {
         cutscenePhase = 0;
-        updateRotation = (-4);
+        updateRotation = -4;
         scenetext.text = "A ye old, old time ago in a land fareth away";
     }
 
     void FixedUpdate()
     {
         // Moves forward 0.1 per physics step until z reaches 60, then starts the tilt phase.
-        if ((transform.position.z) < 60)
+        if (transform.position.z < 60)
         {
             transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z + 0.1f);
         }
@@ -46,7 +46,7 @@ public class CutScene1 : MonoBehaviour
             // needs exact multiples of 4.
             updateRotation = updateRotation - 4;
             print(updateRotation);
-            if (updateRotation == (-60))
+            if (updateRotation == -60)
             {
                 cutscenePhase = 2;
             }
@@ -54,16 +54,16 @@ public class CutScene1 : MonoBehaviour
         if (cutscenePhase == 2)
         {
             // Phase 2 drops the player 1 unit per step, then sets y to 0.25 and ends the cutscene.
-            if (GameObject.Find("Player").GetComponent<Transform>().transform.position.y > 1)
+            if (GameObject.Find("Player").transform.position.y > 1)
             {
-                GameObject.Find("Player").GetComponent<Transform>().transform.position = new Vector3(GameObject.Find("Player").GetComponent<Transform>().transform.position.x, GameObject.Find("Player").GetComponent<Transform>().transform.position.y - 1, GameObject.Find("Player").GetComponent<Transform>().transform.position.z);
+                GameObject.Find("Player").transform.position = new Vector3(GameObject.Find("Player").transform.position.x, GameObject.Find("Player").transform.position.y - 1, GameObject.Find("Player").transform.position.z);
             }
             else
             {
-                GameObject.Find("Player").GetComponent<Transform>().transform.position = new Vector3(GameObject.Find("Player").GetComponent<Transform>().transform.position.x, 0.25f, GameObject.Find("Player").GetComponent<Transform>().transform.position.z);
+                GameObject.Find("Player").transform.position = new Vector3(GameObject.Find("Player").transform.position.x, 0.25f, GameObject.Find("Player").transform.position.z);
                 cutscenePhase = 3;
             }
-            if (GameObject.Find("Player").GetComponent<Transform>().transform.position.y < 60 && !updateRotation.Equals(0))
+            if (GameObject.Find("Player").transform.position.y < 60 && !updateRotation.Equals(0))
             {
                 transform.rotation = Quaternion.Euler(transform.rotation.x + updateRotation, 0, 0);
                 updateRotation = updateRotation + 1;

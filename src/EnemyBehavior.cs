@@ -70,7 +70,7 @@ public class EnemyBehavior : MonoBehaviour
             {
 
                 Vector3 newPos = new Vector3(transform.position.x, .5f, transform.position.z);
-                GameObject newWeb = Instantiate(web, newPos, transform.rotation) as GameObject;
+                Instantiate(web, newPos, transform.rotation);
 
             }
 
@@ -138,7 +138,7 @@ public class EnemyBehavior : MonoBehaviour
                 if(mageTimer > mageCooldown && this.isActiveAndEnabled)
                 {
                     transform.LookAt(GameObject.Find("Player").transform); 
-                    GameObject bullet = Instantiate(mageBullets, mageBulletSpawn.position, mageBulletSpawn.rotation) as GameObject;
+                    GameObject bullet = Instantiate(mageBullets, mageBulletSpawn.position, mageBulletSpawn.rotation);
                     // Bullet speed is 50 units per second along the spawn point's facing after
                     // turning to the player.
                     bullet.GetComponent<Rigidbody>().velocity = bullet.transform.forward * fireRate;

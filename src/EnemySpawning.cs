@@ -124,7 +124,7 @@ public class EnemySpawning : MonoBehaviour
         
         if (curSkeletons < skeletons[roundNumber])
         {
-            GameObject newSkeleton = Instantiate(skeleton, spawn.position, transform.rotation) as GameObject;
+            GameObject newSkeleton = Instantiate(skeleton, spawn.position, transform.rotation);
             newSkeleton.GetComponent<EnemyNavigation>().goal = goalObject.transform;
             newSkeleton.GetComponent<NavMeshAgent>().enabled = true;
 
@@ -133,7 +133,7 @@ public class EnemySpawning : MonoBehaviour
         }
         if (curSpiders < spiders[roundNumber])
         {
-            GameObject newSpider = Instantiate(spider, spawn.position, transform.rotation) as GameObject;
+            GameObject newSpider = Instantiate(spider, spawn.position, transform.rotation);
             newSpider.GetComponent<EnemyNavigation>().goal = goalObject.transform;
             newSpider.GetComponent<NavMeshAgent>().enabled = true;
 
@@ -142,7 +142,7 @@ public class EnemySpawning : MonoBehaviour
         }
         if (curMinotaurs < minotaurs[roundNumber])
         {
-            GameObject newMinotaur = Instantiate(minotaur, spawn.position, transform.rotation) as GameObject;
+            GameObject newMinotaur = Instantiate(minotaur, spawn.position, transform.rotation);
             newMinotaur.GetComponent<EnemyNavigation>().goal = goalObject.transform;
             newMinotaur.GetComponent<NavMeshAgent>().enabled = true;
 
@@ -151,7 +151,7 @@ public class EnemySpawning : MonoBehaviour
         }
         if (curMages < mages[roundNumber])
         {
-            GameObject newMage = Instantiate(mage, spawn.position, transform.rotation) as GameObject;
+            GameObject newMage = Instantiate(mage, spawn.position, transform.rotation);
             newMage.GetComponent<EnemyNavigation>().goal = goalObject.transform;
             newMage.GetComponent<NavMeshAgent>().enabled = true;
 
@@ -167,21 +167,21 @@ public class EnemySpawning : MonoBehaviour
             else if(roundNumber % 4 == 0)
             {
                 roundNumber = 0;
-                skeleton.GetComponent<NavMeshAgent>().speed += (skeleton.GetComponent<NavMeshAgent>().speed * (float)0.1);
-                skeleton.GetComponent<EnemyBehavior>().health += (skeleton.GetComponent<EnemyBehavior>().health * (float)0.1);
-                skeleton.GetComponent<EnemyNavigation>().dmg += (skeleton.GetComponent<EnemyNavigation>().dmg * (float)0.05);
+                skeleton.GetComponent<NavMeshAgent>().speed += (skeleton.GetComponent<NavMeshAgent>().speed * 0.1f);
+                skeleton.GetComponent<EnemyBehavior>().health += (skeleton.GetComponent<EnemyBehavior>().health * 0.1f);
+                skeleton.GetComponent<EnemyNavigation>().dmg += (skeleton.GetComponent<EnemyNavigation>().dmg * 0.05f);
 
-                spider.GetComponent<NavMeshAgent>().speed += (spider.GetComponent<NavMeshAgent>().speed * (float)0.1);
-                spider.GetComponent<EnemyBehavior>().health += (spider.GetComponent<EnemyBehavior>().health * (float)0.1);
-                spider.GetComponent<EnemyNavigation>().dmg += (spider.GetComponent<EnemyNavigation>().dmg * (float)0.05);
+                spider.GetComponent<NavMeshAgent>().speed += (spider.GetComponent<NavMeshAgent>().speed * 0.1f);
+                spider.GetComponent<EnemyBehavior>().health += (spider.GetComponent<EnemyBehavior>().health * 0.1f);
+                spider.GetComponent<EnemyNavigation>().dmg += (spider.GetComponent<EnemyNavigation>().dmg * 0.05f);
 
-                minotaur.GetComponent<NavMeshAgent>().speed += (minotaur.GetComponent<NavMeshAgent>().speed * (float)0.1);
-                minotaur.GetComponent<EnemyBehavior>().health += (minotaur.GetComponent<EnemyBehavior>().health * (float)0.1);
-                minotaur.GetComponent<EnemyNavigation>().dmg += (minotaur.GetComponent<EnemyNavigation>().dmg * (float)0.05);
+                minotaur.GetComponent<NavMeshAgent>().speed += (minotaur.GetComponent<NavMeshAgent>().speed * 0.1f);
+                minotaur.GetComponent<EnemyBehavior>().health += (minotaur.GetComponent<EnemyBehavior>().health * 0.1f);
+                minotaur.GetComponent<EnemyNavigation>().dmg += (minotaur.GetComponent<EnemyNavigation>().dmg * 0.05f);
 
-                mage.GetComponent<NavMeshAgent>().speed += (mage.GetComponent<NavMeshAgent>().speed * (float)0.1);
-                mage.GetComponent<EnemyBehavior>().health += (mage.GetComponent<EnemyBehavior>().health * (float)0.1);
-                mage.GetComponent<EnemyNavigation>().dmg += (mage.GetComponent<EnemyNavigation>().dmg * (float)0.05);
+                mage.GetComponent<NavMeshAgent>().speed += (mage.GetComponent<NavMeshAgent>().speed * 0.1f);
+                mage.GetComponent<EnemyBehavior>().health += (mage.GetComponent<EnemyBehavior>().health * 0.1f);
+                mage.GetComponent<EnemyNavigation>().dmg += (mage.GetComponent<EnemyNavigation>().dmg * 0.05f);
 
 
             }

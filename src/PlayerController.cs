@@ -309,7 +309,7 @@ public class PlayerController : MonoBehaviour
 
             else if (counter < 120)
             {
-                aoeBullet.GetComponent<Transform>().localScale += scaleVec;
+                aoeBullet.transform.localScale += scaleVec;
                 counter++;
             }
 
