@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -10,7 +9,6 @@ public class EnemyBehavior : MonoBehaviour
     public GameObject mageBullets;
     public Transform mageBulletSpawn;
 
-    private System.Random rand;
     private float fireRate;
 
     private float slowTimer;
@@ -33,7 +31,6 @@ public class EnemyBehavior : MonoBehaviour
     {
         GameObject levelController = GameObject.Find("Enemy");
         round = levelController.GetComponent<EnemySpawning>();
-        rand = new System.Random();
 
         slow = false;
         poisoned = false;

@@ -28,7 +28,6 @@ public class PlayerController : MonoBehaviour
 
     public Animator anim;
 
-    private float fire;
     private CharacterController controller;   //controller reference
     private PlayerHealth playerHealth;
 
@@ -63,7 +62,6 @@ public class PlayerController : MonoBehaviour
     private bool scale;
 
     private GameObject aoeBullet;
-    private GameObject aoeBullet2;
 
     private Vector3 scaleVec;
     private int counter;
@@ -303,7 +301,6 @@ public class PlayerController : MonoBehaviour
             if (counter == 0)
             {
                 aoeBullet = Instantiate(aoePrefab, aoeSpawn.position, Quaternion.identity);
-                aoeBullet2 = aoeBullet;
                 counter++;
             }
 
@@ -316,7 +313,6 @@ public class PlayerController : MonoBehaviour
             else
             {
                 Destroy(aoeBullet);
-                aoeBullet = aoeBullet2;
                 scale = false;
                 counter = 0;
             }
