@@ -47,7 +47,7 @@ public class PlayerController : MonoBehaviour
     private float iceFireCooldown;
     private int fireRate;
 
-    //timer for switching spells
+    //timers for the poison and aoe spells
     private float poisonTimer;
     private float poisonCooldown;
 
@@ -64,7 +64,7 @@ public class PlayerController : MonoBehaviour
     private GameObject aoeBullet;
 
     private Vector3 scaleVec;
-    private int counter;
+    private int aoeCounter;
 
     //what ability is currently selected
     private int currentAbility;
@@ -72,7 +72,7 @@ public class PlayerController : MonoBehaviour
     //Player knockback
     private bool knockback;
     private float knockbackCounter;
-    private float knockbackDst;
+    private float knockbackSteps;
     private Vector3 oppositeDirection;
 
     private void Start()
@@ -100,7 +100,7 @@ public class PlayerController : MonoBehaviour
         iceFireTimer = 1;
         iceFireCooldown = 1;
 
-        //schedule when the first fire will occur
+        //first poison attack
         poisonTimer = 1;
         poisonCooldown = 1;
 
@@ -112,18 +112,18 @@ public class PlayerController : MonoBehaviour
         fireRate = 50;
         scale = false;
         scaleVec = new Vector3(0.5f, 0.5f, 0.5f);
-        counter = 0;
+        aoeCounter = 0;
 
         GameObject wizard = GameObject.Find("WizardWithAnimations");
         anim = wizard.GetComponent<Animator>();
 
         knockback = false;
         knockbackCounter = 0;
-        knockbackDst = 30;
+        knockbackSteps = 30;
         oppositeDirection = moveDirection;
 
-        // Base speed captured after the inspector value is applied; leaving any trigger restores
-        // movSpeed to this.
+        // Base speed captured after the inspector value is applied; leaving a web restores movSpeed
+        // to this.
         speedReset = movSpeed;
 
     }
@@ -151,10 +151,10 @@ public class PlayerController : MonoBehaviour
         
         if (knockback)
         {
-            if (knockbackCounter < knockbackDst)
+            if (knockbackCounter < knockbackSteps)
             {
-                // Knockback runs for knockbackDst physics steps, not a distance: 30 steps pushing
-                // at 1.5x speed along the last saved reverse direction.
+                // Knockback runs for knockbackSteps physics steps: 30 steps pushing at 1.5x speed
+                // along the last saved reverse direction.
                 controller.Move(oppositeDirection * movSpeed * 1.5f * Time.deltaTime);
                 knockbackCounter++;
             }
@@ -298,23 +298,23 @@ public class PlayerController : MonoBehaviour
         {
             // Blast lasts 120 physics steps: spawned on step 0, grown by 0.5 per axis for 119
             // steps, so it ends 59.5 larger than its prefab scale, then destroyed.
-            if (counter == 0)
+            if (aoeCounter == 0)
             {
                 aoeBullet = Instantiate(aoePrefab, aoeSpawn.position, Quaternion.identity);
-                counter++;
+                aoeCounter++;
             }
 
-            else if (counter < 120)
+            else if (aoeCounter < 120)
             {
                 aoeBullet.transform.localScale += scaleVec;
-                counter++;
+                aoeCounter++;
             }
 
             else
             {
                 Destroy(aoeBullet);
                 scale = false;
-                counter = 0;
+                aoeCounter = 0;
             }
         }
         
