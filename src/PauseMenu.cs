@@ -58,7 +58,7 @@ public class PauseMenu : MonoBehaviour
     void Update()
     {
         // The 0.25 second wait after resuming stops the same press from reopening and closing at
-        // once; nothing shown here sets GamePaused to true.
+        // once; PlayerController sets GamePaused to true on a pause press.
         if (Input.GetButtonDown("Pause") && GamePaused == true && waitTime >= 0.25f)
         {
             optionSelected = 1;

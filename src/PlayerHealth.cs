@@ -35,6 +35,6 @@ public class PlayerHealth : MonoBehaviour
 
     public void restoreHealth()
     {
-        health = 100;
+        health = maxhealth;
     }
 }
